@@ -32,6 +32,7 @@ public class LeaderboardController : MonoBehaviour {
 	}
 
 	void Connect() {
+		Social.localUser.Authenticate ((success) => {});
 	}
 
 	/// <summary>
@@ -41,13 +42,16 @@ public class LeaderboardController : MonoBehaviour {
 		submitScoreClassic(PlayerPrefs.GetInt("Bestscore1"));
 		submitScoreCave(PlayerPrefs.GetInt("Bestscore2"));
 		Debug.Log (PlayerPrefs.GetInt ("Bestscore1") + "aee" + PlayerPrefs.GetInt ("Bestscore2"));
+		Social.ShowLeaderboardUI ();
 
 	}
 
 	public void submitScoreClassic(int score){
+		Social.ReportScore (score, LEADERBOARD_SCORE_ID_CLASSIC, (success) => {});
 	}
 
 	public void submitScoreCave(int score){
+		Social.ReportScore (score, LEADERBOARD_SCORE_ID_CAVE, (success) => {});
 	}
 
 	private const string LEADERBOARD_SCORE_ID_CLASSIC = "YOUR_LEADERBOARD_ID_CLASSIC";
