@@ -46,7 +46,7 @@ public class PlatformGenerator : MonoBehaviour {
 		if (platform.gameObject.name.Equals ("Triangle_Circle(Clone)")) {
 			Debug.Log ("Triangle_Circle");
 			GameObject colorItem = Instantiate (changeColorItems [0]);
-			colorItem.transform.position = platform.transform.position - new Vector3 (platform.transform.position.x, platformHeight / 2 + 0.5f, platform.transform.position.x);
+			colorItem.transform.position = platform.transform.position - new Vector3 (platform.transform.position.x, platformHeight / 2 + 0.5f, 0);
 		} else if (platform.gameObject.name.Equals ("Triangle_1(Clone)")) {
 			Debug.Log ("Triangle_1");
 			GameObject colorItem = Instantiate (changeColorItems [2]);
