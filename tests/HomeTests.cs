@@ -167,12 +167,13 @@ public class HomeTests : Scene {
 			_ = client.GetStream ().Read (new byte [4096]);
 			client.GetStream ().Write (Encoding.ASCII.GetBytes ("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
 		});
+		IWebProxy systemProxy = HttpClient.DefaultProxy;
 		HttpClient.DefaultProxy = new WebProxy ("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
 		try {
 			Play.Load (0);
 			RunFor (3000, () => Output.Contains ("YOUR_LEADERBOARD_ID_CAVE"));
 		} finally {
-			HttpClient.DefaultProxy = new WebProxy ();
+			HttpClient.DefaultProxy = systemProxy;
 			server.Stop ();
 		}
 		Assert.Contains ("Score 7 reported to YOUR_LEADERBOARD_ID_CLASSIC", Output);
