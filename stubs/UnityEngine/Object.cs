@@ -81,9 +81,9 @@ namespace UnityEngine {
 
 		public T AddComponent<T> () where T : Component, new() {
 			T component = new T { gameObject = this };
-			if (component is Transform && components.Count > 0) {
-				component.transform.parent = transform.parent;
-				component.transform.localPosition = transform.localPosition;
+			if (component is Transform replacing && components.Count > 0) {
+				replacing.parent = transform.parent;
+				replacing.localPosition = transform.localPosition;
 				components [0] = component;
 			} else {
 				components.Add (component);
