@@ -162,10 +162,13 @@ public class HomeTests : Scene {
 
 		TcpListener server = new TcpListener (IPAddress.Loopback, 0);
 		server.Start ();
+		// Earlier scenes' checks, still resolving, may come here too: each gets an answer.
 		Task.Run (() => {
-			using TcpClient client = server.AcceptTcpClient ();
-			_ = client.GetStream ().Read (new byte [4096]);
-			client.GetStream ().Write (Encoding.ASCII.GetBytes ("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+			while (true) {
+				using TcpClient client = server.AcceptTcpClient ();
+				_ = client.GetStream ().Read (new byte [4096]);
+				client.GetStream ().Write (Encoding.ASCII.GetBytes ("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+			}
 		});
 		IWebProxy systemProxy = HttpClient.DefaultProxy;
 		HttpClient.DefaultProxy = new WebProxy ("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
