@@ -16,6 +16,8 @@ public class ShopManager : MonoBehaviour {
 	public GameObject[] buttonPlayerList;
 	public Text starsText;
 	private int totalStars;
+	// Stars of bought skins that SubStar hasn't taken off yet.
+	private int starsToSub;
 	public ParticleSystem starParticle;
 
 	// Use this for initialization
@@ -52,12 +54,12 @@ public class ShopManager : MonoBehaviour {
 	public void PlayerClick(int playerID) {
 		Debug.Log (playerID + " star:" + playerList[playerID-1].stars + " unlock:" + PlayerPrefs.GetInt("Player" + playerID));
 		// An owned skin is selected and the shop closes; otherwise it is bought if the stored
-		// stars cover the price, and nothing happens if they don't.
+		// stars, less those still being deducted, cover the price, and nothing happens if they don't.
 		if (PlayerPrefs.GetInt ("Player" + playerID) == 1) {
 			PlayerPrefs.SetInt ("CurrentPlayer", playerID);
 			starParticle.Stop ();
 			HomeController.Instance.BackClick ();
-		} else if (PlayerPrefs.GetInt ("Stars") >= playerList [playerID - 1].stars) {
+		} else if (PlayerPrefs.GetInt ("Stars") - starsToSub >= playerList [playerID - 1].stars) {
 			UnlockPlayer (playerID);
 		}
 			
@@ -72,19 +74,22 @@ public class ShopManager : MonoBehaviour {
 		starParticle.Play ();
 		int starSub = playerList [playerID - 1].stars;
 
-		// Deducts in tenths: a price of 250 removes 25 per step over 10 steps, about 1 s.
-		StartCoroutine (SubStar (starSub, starSub/10));
+		// Deducts in tenths, rounded up: a price of 250 removes 25 per step over 10 steps, about 1 s.
+		starsToSub += starSub;
+		StartCoroutine (SubStar (starSub, (starSub + 9)/10));
 	}
 
 	/// <summary>
-	/// Each step shows the total, waits 0.1 s, then subtracts and saves. The last call, with
-	/// starSub at 0, only shows the final total.
+	/// Each step shows the total, waits 0.1 s, then subtracts and saves, at most what is left of
+	/// starSub. The last call, with starSub at 0, only shows the final total.
 	/// </summary>
 	IEnumerator SubStar(int starSub, int sub) {
 		starsText.text = string.Empty + totalStars;
 		yield return new WaitForSeconds (0.1f);
 		if (starSub > 0) {
+			sub = Mathf.Min (sub, starSub);
 			totalStars -= sub;
+			starsToSub -= sub;
 			PlayerPrefs.SetInt ("Stars", totalStars);
 			StartCoroutine(SubStar (starSub - sub, sub));
 		}

@@ -117,13 +117,24 @@ public class HomeTests : Scene {
 
 		Play.Command ("click Skin3");
 		Assert.Equal (0, PlayerPrefs.GetInt ("Player3"));
+		// Prices that are no multiple of 10 or under 10 cost exactly that; stars still being
+		// deducted can't pay for another skin.
+		ShopManager shop = Object.FindObjectOfType<ShopManager> ();
+		shop.playerList [1].stars = 42;
+		shop.playerList [2].stars = 20;
+		shop.playerList [3].stars = 5;
 		Play.Command ("click Skin2");
 		Assert.True (skin2.unlockPlayer.activeSelf && !skin2.lockPlayer.activeSelf);
 		Play.Command ("wait 0.1");
 		Assert.Equal (55, PlayerPrefs.GetInt ("Stars"));
+		Play.Command ("click Skin3");
+		Assert.Equal (0, PlayerPrefs.GetInt ("Player3"));
 		Play.Command ("wait 1.1");
-		Assert.Equal (10, PlayerPrefs.GetInt ("Stars"));
-		Assert.Equal ("10", home.totalStarText.text);
+		Assert.Equal (18, PlayerPrefs.GetInt ("Stars"));
+		Play.Command ("click Skin4");
+		Play.Command ("wait 0.6");
+		Assert.Equal (13, PlayerPrefs.GetInt ("Stars"));
+		Assert.Equal ("13", home.totalStarText.text);
 
 		Play.Command ("click Skin2");
 		Assert.Equal (2, PlayerPrefs.GetInt ("CurrentPlayer"));

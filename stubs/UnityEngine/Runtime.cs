@@ -54,6 +54,7 @@ namespace UnityEngine {
 	public static class Mathf {
 		public static float Clamp (float value, float min, float max) { return Math.Min (Math.Max (value, min), max); }
 		public static float Clamp01 (float value) { return Clamp (value, 0, 1); }
+		public static int Min (int a, int b) { return Math.Min (a, b); }
 	}
 
 	public static class Random {
