@@ -19,8 +19,8 @@ public class HomeController : MonoBehaviour {
 		}
 		// Wider screens (aspect 0.74 or more, e.g. 768x1024 gives 0.75) get a resized and moved
 		// layer panel; taller screens keep the scene layout.
-		if ((float)Screen.width / (float)Screen.height >= 0.74f) {
-			RectTransform rect = layer.GetComponent (typeof(RectTransform)) as RectTransform;
+		if ((float)Screen.width / Screen.height >= 0.74f) {
+			RectTransform rect = layer.GetComponent<RectTransform> ();
 			rect.sizeDelta = new Vector2 (400, 700);
 			rect.localPosition = new Vector3 (-3, -85, 0);
 		}

@@ -94,10 +94,6 @@ namespace UnityEngine {
 		public T GetComponent<T> () {
 			return components.OfType<T> ().FirstOrDefault ();
 		}
-
-		public Component GetComponent (Type type) {
-			return components.FirstOrDefault (type.IsInstanceOfType);
-		}
 	}
 
 	public class Component : Object {
@@ -108,10 +104,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T> () {
 			return gameObject.GetComponent<T> ();
-		}
-
-		public Component GetComponent (Type type) {
-			return gameObject.GetComponent (type);
 		}
 
 		internal Component CopyTo (GameObject owner) {
