@@ -9,7 +9,7 @@ public class ObjectPooler : MonoBehaviour {
 		poolAmount = poolObjects.Length;
 		listPools = new List<GameObject> ();
 		for (int i = 0; i < poolAmount; i++) {
-			GameObject obj = (GameObject)Instantiate (poolObjects[i]);
+			GameObject obj = Instantiate (poolObjects[i]);
 			obj.SetActive (false);
 			listPools.Add (obj);
 		}
@@ -35,7 +35,7 @@ public class ObjectPooler : MonoBehaviour {
 		if (!listPools[posList].activeInHierarchy) {
 			return listPools [posList];
 		} else {
-			GameObject temp = (GameObject)Instantiate(poolObjects[Random.Range(0, poolObjects.Length)]);
+			GameObject temp = Instantiate(poolObjects[Random.Range(0, poolObjects.Length)]);
 			temp.SetActive (false);
 			listPools.Add(temp);
 			return temp;
