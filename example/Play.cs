@@ -120,7 +120,7 @@ public static class Play {
 		foreach (GameObject part in new[] { home.scrollView, home.bgShop, home.buttonBack, home.shopText, home.starText, home.starIcon })
 			part.SetActive (false);
 		shop.starParticle = Make ("StarParticle").AddComponent<ParticleSystem> ();
-		shop.playerList = new[] { 0, 50, 100, 250 }.Select ((stars, i) => new ShopManager.Player { playerText = string.Empty + (i + 1), stars = stars }).ToList ();
+		shop.playerList = new[] { 0, 50, 100, 250 }.Select ((stars, i) => new ShopManager.Player { playerText = "" + (i + 1), stars = stars }).ToList ();
 		shop.buttonPlayerList = shop.playerList.Select (skin => {
 			GameObject button = Make ("Skin" + skin.playerText, home.scrollView);
 			button.AddComponent<Button> ();

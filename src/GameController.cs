@@ -15,7 +15,7 @@ public class GameController : MonoBehaviour {
 
 	public void AddScore (int add) {
 		score += add;
-		scoreText.text = string.Empty + score;
+		scoreText.text = "" + score;
 	}
 
 	public void ScoreAddEffect (Vector3 position) {

@@ -92,7 +92,7 @@ public class HomeController : MonoBehaviour {
 	public void ShopClick() {
 		AdsController.Instance.HideBanner();
 		// Read fresh each time the shop opens, so stars earned in play show up.
-		totalStarText.text = string.Empty + PlayerPrefs.GetInt ("Stars", 0);
+		totalStarText.text = "" + PlayerPrefs.GetInt ("Stars", 0);
 		StartCoroutine (LoadShop ());
 	}
 

@@ -34,7 +34,7 @@ public class ShopManager : MonoBehaviour {
 		// 1-based position, since PlayerClick indexes playerList[playerID - 1].
 		for (int i = 0; i < buttonPlayerList.Length; i++) {
 			PlayerButton playerButton = buttonPlayerList [i].GetComponent<PlayerButton> ();
-			playerButton.starText.text = string.Empty + playerList [i].stars;
+			playerButton.starText.text = "" + playerList [i].stars;
 			playerButton.playerID = int.Parse (playerList [i].playerText);
 			if (PlayerPrefs.GetInt ("Player" + playerList [i].playerText) == 1) {
 				playerList [i].unlock = 1;
@@ -84,7 +84,7 @@ public class ShopManager : MonoBehaviour {
 	/// starSub. The last call, with starSub at 0, only shows the final total.
 	/// </summary>
 	IEnumerator SubStar(int starSub, int sub) {
-		starsText.text = string.Empty + totalStars;
+		starsText.text = "" + totalStars;
 		yield return new WaitForSeconds (0.1f);
 		if (starSub > 0) {
 			sub = Mathf.Min (sub, starSub);
