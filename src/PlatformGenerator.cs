@@ -20,15 +20,15 @@ public class PlatformGenerator : MonoBehaviour {
 	private void GenPlatform() {
 		GameObject platform = pool.getPoolObject ();
 		float platformHeight = platform.GetComponent<PlatformDestroyer> ().height;
-		// Next point = last point + this height + tmp (half the last height, starting at 1): last
+		// Next point = last point + this height + spacing (half the last height, starting at 1): last
 		// height 4 and new height 3 raise it by 5.
-		pointGenerator.position = new Vector3 (platform.transform.position.x, pointGenerator.transform.position.y + platformHeight + tmp, 0);
+		pointGenerator.position = new Vector3 (platform.transform.position.x, pointGenerator.transform.position.y + platformHeight + spacing, 0);
 		platform.transform.position = pointGenerator.position;
 		// Pooled platforms may come back rotated.
 		platform.transform.rotation = Quaternion.identity;
 		platform.SetActive (true);
 
-		tmp = platformHeight / 2;
+		spacing = platformHeight / 2;
 		// One star per platform, at x 0 and the platform's centre height.
 		GameObject star1 = Instantiate (star);
 		star1.transform.position = new Vector3 (0, platform.transform.position.y, platform.transform.position.z);
@@ -36,7 +36,7 @@ public class PlatformGenerator : MonoBehaviour {
 		// lists. Line_4 is in both lists and gets both offsets.
 		if (platform.gameObject.name.Equals ("Circle_3(Clone)") || platform.gameObject.name.Equals ("Line_4(Clone)") || platform.gameObject.name.Equals ("Triangle_1(Clone)")
 			|| platform.gameObject.name.Equals ("Circle_6_1(Clone)")) {
-			tmp += 0.5f;
+			spacing += 0.5f;
 		}
 		if (platform.gameObject.name.Equals ("Circle_5(Clone)") || platform.gameObject.name.Equals ("Circle_5_1(Clone)") || platform.gameObject.name.Equals ("Line(Clone)")
 			|| platform.gameObject.name.Equals ("Line_3(Clone)") || platform.gameObject.name.Equals ("Line_4(Clone)") || platform.gameObject.name.Equals ("Plus(Clone)")
@@ -63,7 +63,7 @@ public class PlatformGenerator : MonoBehaviour {
 			int random = Random.Range (0, 4);
 			if (random != 1) {
 				GameObject colorItem = Instantiate (changeColorItems [3]);
-				colorItem.transform.position = platform.transform.position - new Vector3 (platform.transform.position.x, (platformHeight + tmp) / 2, 0);
+				colorItem.transform.position = platform.transform.position - new Vector3 (platform.transform.position.x, (platformHeight + spacing) / 2, 0);
 			}
 		}
 	}
@@ -72,5 +72,5 @@ public class PlatformGenerator : MonoBehaviour {
 	private ObjectPooler pool;
 	public GameObject[] changeColorItems;
 	public GameObject star;
-	private float tmp = 1;
+	private float spacing = 1;
 }
